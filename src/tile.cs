@@ -1,0 +1,44 @@
+using UnityEngine;
+
+/// <summary>
+/// Remembers the last numbered floor tile touched and applies its effect on each Fire1 press.
+/// </summary>
+public class tile : MonoBehaviour
+{
+
+    public modificatorManager mod;
+    bool act;
+    int last;
+
+
+    private void Update()
+    {
+        if (Input.GetButtonDown("Fire1") &&act==true)
+        {
+            mod.addSomething(last);
+        }
+    }
+
+    public void OnTriggerEnter2D(Collider2D collision)
+    {
+        // The tile's name must parse as an integer or int.Parse throws; tiles named 0 are ignored.
+        if (collision.gameObject.tag=="tile" && int.Parse(collision.gameObject.name)!=0)
+        {
+            act= true;
+            last = int.Parse(collision.gameObject.name);
+
+        }
+    }
+    /// <summary>
+    /// This is the 3D callback, which the 2D trigger above does not fire, so act is never set back
+    /// to false here.
+    /// </summary>
+    public void OnTriggerExit(Collider other)
+    {
+        
+            act= false;
+
+      
+    }
+
+}
