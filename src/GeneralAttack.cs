@@ -8,10 +8,10 @@ public class GeneralAttack : MonoBehaviour
     private int _attackLife;
     private int _damage;
 
-    // Start is called before the first frame update
-    void Start()
+    // Awake is called during Instantiate
+    void Awake()
     {
-        // The Start default only applies if SetLifeTime has not already been called before Start.
+        // Set before Instantiate returns, so a later SetLifeTime call replaces this default.
         _attackLife = 60;
     }
 

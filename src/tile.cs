@@ -29,11 +29,7 @@ public class tile : MonoBehaviour
 
         }
     }
-    /// <summary>
-    /// This is the 3D callback, which the 2D trigger above does not fire, so act is never set back
-    /// to false here.
-    /// </summary>
-    public void OnTriggerExit(Collider other)
+    public void OnTriggerExit2D(Collider2D other)
     {
         
             act= false;

@@ -143,8 +143,6 @@ namespace UnityEngine
             && Mathf.Abs(transform.position.y - other.transform.position.y) * 2 < size.y + other.size.y;
     }
 
-    public class Collider : Behaviour { }
-
     public class SpriteRenderer : Component
     {
         public Sprite sprite;
