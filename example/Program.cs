@@ -1,13 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
 // Plays the scene from typed commands, one a line: left/right/up/down N (hold that direction for
 // N frames), fire (press Fire1 for one frame), wait N (N frames with no input).
 var scene = new GameScene();
-Console.WriteLine("home spawn " + At(scene.Manager.homeSpawn) + "; tiles " + string.Join(" ", Host.Objects.Where(o => o.tag == "tile").Select(t => t.name + At(t)))
-    + "; gates " + string.Join(" ", Host.Objects.Where(o => o.tag == "Gate").Select(g => g.name + At(g)))
-    + "; spawns " + string.Join(" ", Host.Objects.Where(o => o.tag == "Spawn").Select(s => s.name + At(s))));
+Console.WriteLine("home spawn " + At(scene.Manager.homeSpawn) + "; tiles " + Listed(GameObject.FindGameObjectsWithTag("tile"))
+    + "; gates " + Listed(GameObject.FindGameObjectsWithTag("Gate")) + "; spawns " + Listed(GameObject.FindGameObjectsWithTag("Spawn")));
 
 for (string line; (line = Console.ReadLine()) != null;)
 {
@@ -37,9 +37,11 @@ for (string line; (line = Console.ReadLine()) != null;)
     Console.WriteLine($"frame {Host.frameCount} | room {scene.Manager.GetRoomID()} | player {At(scene.Player)} | camera {At(Camera.main.gameObject)}"
         + $" | title {(scene.Title.activeSelf ? scene.Title.GetComponent<SpriteRenderer>().sprite.name : "hidden")}"
         + $" | speed {Shown(0)} strength {Shown(1)} attacks {Shown(2)} health {Shown(3)} | strength {pc.strength} maxHP {pc.maxHP}"
-        + " | monsters " + string.Join(" ", Host.Objects.Where(o => o.GetComponent<GaneshController>() != null || o.GetComponent<MonsterController>() != null).Select(m => m.name + At(m))));
+        + " | monsters " + Listed(Host.Objects.Where(o => o.GetComponent<GaneshController>() != null || o.GetComponent<MonsterController>() != null)));
 }
 
 string Shown(int indicator) => scene.Stats.sprre[indicator].sprite.name;
+
+static string Listed(IEnumerable<GameObject> objects) => string.Join(" ", objects.Select(o => o.name + At(o)));
 
 static string At(GameObject o) => $"({o.transform.position.x:0.00}, {o.transform.position.y:0.00})";
