@@ -76,11 +76,12 @@ public class CharacteristicsManager : MonoBehaviour
 
         foreach (Characteristics mob in mobs)
         {
-            // Truncation toward zero: Strength -3 gives -4.5, stored as -4.
-            mob.Strength = (int)((temp2 *speedRatio ));
-            mob.Attacks = (int)((temp4 * strengthRatio));
-            mob.Health = (int)((temp3 * attacksRatio));
-            mob.Speed = (int)((temp * healthRatio));
+            // Truncation toward zero, then clamped to the levels: Strength -3 gives -4.5, stored as
+            // -4, and Strength 4 gives 6, stored as 4.
+            mob.Strength = Mathf.Clamp((int)((temp2 *speedRatio )), -4, limite);
+            mob.Attacks = Mathf.Clamp((int)((temp4 * strengthRatio)), -4, limite);
+            mob.Health = Mathf.Clamp((int)((temp3 * attacksRatio)), -4, limite);
+            mob.Speed = Mathf.Clamp((int)((temp * healthRatio)), -4, limite);
         }
     }
     public void toggleSpeedArtifact()
@@ -194,8 +195,6 @@ public class CharacteristicsManager : MonoBehaviour
     public void updateHealth()
     {
         player.Health = (health + 1) / 2;
-        // Called before maxHP is recomputed below, so HP is refilled to the previous maxHP.
-        pc.ResetHP();
 
         if (player.Health > limite)
         {
@@ -242,6 +241,8 @@ public class CharacteristicsManager : MonoBehaviour
         {
             pc.maxHP = 24;
         }
+        // Called once maxHP is recomputed, so HP is refilled to the new maxHP.
+        pc.ResetHP();
         sprre[3].sprite = spr[player.Health + 4];
 
     }

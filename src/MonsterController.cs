@@ -134,7 +134,7 @@ public class MonsterController : MonoBehaviour
     void OnTriggerEnter2D(Collider2D other)
     {
         // Verify that the monster is alive and if the collider is an attack
-        if (HP >= 0 && other.tag.Equals("PlayerAttack"))
+        if (HP > 0 && other.tag.Equals("PlayerAttack"))
         {
             // Reduce HP, debug log it
             HP -= other.gameObject.GetComponent<GeneralAttack>().GetDamage();

@@ -13,6 +13,8 @@ public class PlayerController : MonoBehaviour
     private Rigidbody2D rb2d;
     private Characteristics stats;
     private int currentCooldown;
+    // Fire1 as seen in Update, where no press is missed, for the next physics step
+    private bool firePressed;
 
     // Variable de points de vie du joueur
     private int HP;
@@ -50,9 +52,15 @@ public class PlayerController : MonoBehaviour
         return 120 + bonus;
     }
 
+    void Update()
+    {
+        if (Input.GetButtonDown("Fire1"))
+            firePressed = true;
+    }
+
     /// <summary>
-    /// Input.GetButtonDown is polled in FixedUpdate, so a press on a frame with no physics step can
-    /// be missed.
+    /// Attacks on the step after the Fire1 press that Update saw; a press during the cooldown is
+    /// dropped.
     /// </summary>
     void FixedUpdate()
     {
@@ -67,9 +75,10 @@ public class PlayerController : MonoBehaviour
         {
             // Attack if the cooldown is over
             // using Fire1 & Fire2 because of controller indentation
-            if (Input.GetButtonDown("Fire1"))
+            if (firePressed)
                 Attack();
         }
+        firePressed = false;
     }
 
     /// <summary>

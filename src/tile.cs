@@ -31,7 +31,8 @@ public class tile : MonoBehaviour
     }
     public void OnTriggerExit2D(Collider2D other)
     {
-        
+        // Only leaving a tile ends it; the player's own attacks come and go over the tiles.
+        if (other.gameObject.tag=="tile")
             act= false;
 
       

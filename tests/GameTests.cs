@@ -81,7 +81,9 @@ public class GameTests
         player.Attacks = 4;
         Host.Frame(horizontal: 1);
         Vector3 at = scene.Player.transform.position;
-        Host.Frame(pressed: "Fire1");
+        // A press on a frame with no physics step attacks on the next step.
+        Host.Frame(pressed: "Fire1", steps: 0);
+        Host.Frame();
         GameObject first = Attacks("PlayerAttack").Single();
         Assert.Equal(at.x + 1.5f, first.transform.position.x, 4);
         Assert.Equal(at.y, first.transform.position.y, 4);
@@ -99,12 +101,20 @@ public class GameTests
     [Fact]
     public void FireOnATileChangesItsStatUntilThePlayerStepsOff()
     {
+        Host.Frame(horizontal: 1);
         Stand("1");
         Host.Frame(pressed: "Fire1");
         Assert.Equal(1, player.Strength);
         Assert.Equal(18, pc.strength);
         Assert.Equal("level1", scene.Stats.sprre[1].sprite.name);
         Assert.Equal(1, scene.Stats.mobs[0].Strength);
+
+        // The attack fired to the right lies over tile 2; its going leaves tile 2 in effect.
+        Host.Frame();
+        Stand("2");
+        Frames(62);
+        Host.Frame(pressed: "Fire1");
+        Assert.Equal(0, player.Strength);
 
         Stand("4");
         Host.Frame(pressed: "Fire1");
@@ -115,7 +125,7 @@ public class GameTests
         Stand("HomeSpawn");
         Host.Frame(pressed: "Fire1");
         Assert.Equal(-1, scene.Stats.speed);
-        Assert.Equal(1, scene.Stats.strength);
+        Assert.Equal(0, scene.Stats.strength);
     }
 
     [Fact]
@@ -149,8 +159,9 @@ public class GameTests
         Assert.Equal(11, attack.GetComponent<GeneralAttack>().GetDamage());
 
         Host.Frame(pressed: "Fire1");
+        Host.Frame();
         Assert.Contains("Ganesh(Clone) -> HP: 2/5", log.ToString());
-        Frames(499);
+        Frames(498);
         Assert.True(attack);
         Host.Frame();
         Assert.False(attack);
@@ -229,6 +240,8 @@ public class GameTests
         Assert.Equal(-4, player.Health);
         Assert.Equal(8, pc.maxHP);
         Assert.Equal("level-4", scene.Stats.sprre[3].sprite.name);
+        Assert.Equal(4, scene.Stats.mobs[0].Strength);
+        Assert.Equal(-4, scene.Stats.mobs[0].Health);
     }
 
     [Fact]

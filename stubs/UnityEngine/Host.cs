@@ -37,15 +37,19 @@ namespace UnityEngine
 
         public static void Register(string path, GameObject prefab) => Resources.assets[path] = prefab;
 
-        // One frame with the axes held and the button pressed.
-        public static void Frame(float horizontal = 0, float vertical = 0, string pressed = null)
+        // One frame with the axes held and the button pressed, and its physics steps: one at 60
+        // frames per second, none or more when frames come faster or slower.
+        public static void Frame(float horizontal = 0, float vertical = 0, string pressed = null, int steps = 1)
         {
             Input.axes["Horizontal"] = horizontal;
             Input.axes["Vertical"] = vertical;
             Input.pressed = pressed;
 
-            Run("FixedUpdate");
-            Physics();
+            for (int i = 0; i < steps; i++)
+            {
+                Run("FixedUpdate");
+                Physics();
+            }
             Run("Update");
 
             foreach (Object obj in doomed)

@@ -67,6 +67,8 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Abs(float f) => Math.Abs(f);
+
+        public static int Clamp(int value, int min, int max) => Math.Clamp(value, min, max);
     }
 
     public static class Debug
