@@ -52,16 +52,16 @@ public class CharacteristicsManager : MonoBehaviour
     public void updatemob(GaneshController mob)
     {
         // The +1 offset keeps a player level of 0 from giving the mob a zero stat.
-        float temp = player.Speed+ 1 ;
-        float temp2 = player.Strength + 1;
-        float temp3 = player.Health + 1;
-        float temp4 = player.Attacks + 1;
-        Debug.Log(temp+" "+temp2+" "+temp3+" "+temp4);
+        float speedFactor = player.Speed + 1;
+        float strengthFactor = player.Strength + 1;
+        float healthFactor = player.Health + 1;
+        float attacksFactor = player.Attacks + 1;
+        Debug.Log(speedFactor+" "+strengthFactor+" "+healthFactor+" "+attacksFactor);
         // The (int) cast truncates toward zero.
-        mob.strength = (int)((temp2 * speedRatio));
-        mob.attackSpeed = (int)((temp4 * strengthRatio));
-        mob.maxHP = (int)((temp3 * attacksRatio));
-        mob.speed = (int)((temp * healthRatio));
+        mob.strength = (int)(strengthFactor * speedRatio);
+        mob.attackSpeed = (int)(attacksFactor * strengthRatio);
+        mob.maxHP = (int)(healthFactor * attacksRatio);
+        mob.speed = (int)(speedFactor * healthRatio);
     }
     /// <summary>
     /// Unlike updatemob there is no +1 here, so a player level of 0 gives mob level 0 and negative
@@ -69,19 +69,14 @@ public class CharacteristicsManager : MonoBehaviour
     /// </summary>
     public void updateValues()
     {
-        float temp = player.Speed ;
-        float temp2 = player.Strength;
-        float temp3 = player.Health;
-        float temp4 = player.Attacks;
-
         foreach (Characteristics mob in mobs)
         {
             // Truncation toward zero, then clamped to the levels: Strength -3 gives -4.5, stored as
             // -4, and Strength 4 gives 6, stored as 4.
-            mob.Strength = Mathf.Clamp((int)((temp2 *speedRatio )), -4, limite);
-            mob.Attacks = Mathf.Clamp((int)((temp4 * strengthRatio)), -4, limite);
-            mob.Health = Mathf.Clamp((int)((temp3 * attacksRatio)), -4, limite);
-            mob.Speed = Mathf.Clamp((int)((temp * healthRatio)), -4, limite);
+            mob.Strength = Mathf.Clamp((int)(player.Strength * speedRatio), -4, limite);
+            mob.Attacks = Mathf.Clamp((int)(player.Attacks * strengthRatio), -4, limite);
+            mob.Health = Mathf.Clamp((int)(player.Health * attacksRatio), -4, limite);
+            mob.Speed = Mathf.Clamp((int)(player.Speed * healthRatio), -4, limite);
         }
     }
     public void toggleSpeedArtifact()
