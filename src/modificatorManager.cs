@@ -24,27 +24,27 @@ public class modificatorManager : MonoBehaviour
     /// </summary>
     public void addSomething(int val)
     {
-        bool plus = true;
-        // With a negative val, val%2 is -1, so negative values count as "plus".
+        bool lower = true;
+        // With a negative val, val%2 is -1, so negative values count as "lower".
         if(val%2==1)
         {
-            plus = false;
+            lower = false;
         }
         if (val == 1 || val == 2)
         {
-            addStrength(plus ? -1 : 1);
+            addStrength(lower ? -1 : 1);
         }
         if (val == 3 || val == 4)
         {
-            addSpeed(plus ? -1 : 1);
+            addSpeed(lower ? -1 : 1);
         }
         if (val == 5 || val == 6)
         {
-            addAttack(plus ? -1 : 1);
+            addAttack(lower ? -1 : 1);
         }
         if (val == 7 || val == 8)
         {
-            addhealth(plus ? -1 : 1);
+            addHealth(lower ? -1 : 1);
 
             
         }
@@ -71,7 +71,7 @@ public class modificatorManager : MonoBehaviour
         cha.updateAttacks();
         cha.updateValues();
     }
-    void addhealth(int val)
+    void addHealth(int val)
     {
         cha.health +=  val;
         cha.updateHealth();
