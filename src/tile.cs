@@ -7,15 +7,15 @@ public class tile : MonoBehaviour
 {
 
     public modificatorManager mod;
-    bool act;
-    int last;
+    bool onTile;
+    int lastTile;
 
 
     private void Update()
     {
-        if (Input.GetButtonDown("Fire1") &&act==true)
+        if (Input.GetButtonDown("Fire1") && onTile)
         {
-            mod.addSomething(last);
+            mod.addSomething(lastTile);
         }
     }
 
@@ -24,8 +24,8 @@ public class tile : MonoBehaviour
         // The tile's name must parse as an integer or int.Parse throws; tiles named 0 are ignored.
         if (collision.gameObject.tag=="tile" && int.Parse(collision.gameObject.name)!=0)
         {
-            act= true;
-            last = int.Parse(collision.gameObject.name);
+            onTile= true;
+            lastTile = int.Parse(collision.gameObject.name);
 
         }
     }
@@ -33,7 +33,7 @@ public class tile : MonoBehaviour
     {
         // Only leaving a tile ends it; the player's own attacks come and go over the tiles.
         if (other.gameObject.tag=="tile")
-            act= false;
+            onTile= false;
 
       
     }
