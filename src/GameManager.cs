@@ -47,10 +47,10 @@ public class GameManager : MonoBehaviour
         if (currentRoom==0)
         {
 
-            Vector3 temp = homeSpawn.transform.position;
+            Vector3 cameraPosition = homeSpawn.transform.position;
             // Keeps the camera's own z so it does not move onto the sprite plane.
-            temp.z=GameObject.FindGameObjectWithTag("MainCamera").transform.position.z;
-            GameObject.FindGameObjectWithTag("MainCamera").transform.position = temp;
+            cameraPosition.z=GameObject.FindGameObjectWithTag("MainCamera").transform.position.z;
+            GameObject.FindGameObjectWithTag("MainCamera").transform.position = cameraPosition;
 
             player.transform.position = homeSpawn.transform.position;
 

@@ -19,12 +19,12 @@ public class Gate : MonoBehaviour
         {
 
 
-            Vector3 temp = nextRoom.position;
-            temp.z = main.transform.position.z;
-            main.transform.position = Vector3.MoveTowards(main.transform.position,temp,speedCamera );
+            Vector3 cameraTarget = nextRoom.position;
+            cameraTarget.z = main.transform.position.z;
+            main.transform.position = Vector3.MoveTowards(main.transform.position,cameraTarget,speedCamera );
             // Vector3 == compares within a small tolerance, so arriving exactly still ends the
             // move.
-            if (main.transform.position == temp)
+            if (main.transform.position == cameraTarget)
             {
                 activated = false;
             }
@@ -52,7 +52,7 @@ public class Gate : MonoBehaviour
 
     public void OnTriggerEnter2D(Collider2D collision)
     {
-        if(this.interractable==true && collision.gameObject.tag=="Player")
+        if(interractable && collision.gameObject.tag=="Player")
         {
                     // Animate
         animateCamera();
@@ -65,8 +65,7 @@ public class Gate : MonoBehaviour
 
     public void toggleInterractable()
     {
-        // Despite the name, this only ever sets the flag to true; nothing shown sets it back to
-        // false.
+        // Despite the name, this only ever sets the flag to true; nothing sets it back to false.
         this.interractable = true;
     }
 
