@@ -22,10 +22,10 @@ public class GaneshController : MonoBehaviour
     // Initialisation de la vie
     private int HP;
     /// <summary>
-    /// phase is never changed in the code shown, so the logic always takes the phase 0 path.
+    /// phase is never changed, so the logic always takes the phase 0 path.
     /// </summary>
     private int phase;
-    private int wantsToAttack;
+    private int attackWindUp;
 
     // Start is called before the first frame update
     void Start()
@@ -42,17 +42,17 @@ public class GaneshController : MonoBehaviour
         HP = maxHP;
 
         phase = 0;
-        wantsToAttack = 0;
+        attackWindUp = 0;
     }
 
     /// <summary>
     /// Counts in FixedUpdate ticks: level -4 gives 240 and level 4 gives 60. Any value outside
     /// -4..4 falls back to 120.
     /// </summary>
-    public int GetCooldownValue(int attackSpeed)
+    public int GetCooldownValue(int attacksLevel)
     {
         int bonus = 0;
-        switch (attackSpeed)
+        switch (attacksLevel)
         {
             case -4: bonus = 120; break;
             case -3: bonus = 90; break;
@@ -83,7 +83,7 @@ public class GaneshController : MonoBehaviour
             }
 
             // Phase pas d'attaque
-            if (wantsToAttack <= 0)
+            if (attackWindUp <= 0)
             {
                 Move();
                 if (player == null)
@@ -94,15 +94,15 @@ public class GaneshController : MonoBehaviour
                 if (currentCooldown <= 0 && direction.SqrMagnitude() < 7)
                 {
                     // Attaque dans 0.5s
-                    wantsToAttack = 30;
+                    attackWindUp = 30;
                 }
             }
             // Phase lag avant attaque
             else
             {
-                wantsToAttack--;
+                attackWindUp--;
 
-                if (wantsToAttack <= 0)
+                if (attackWindUp <= 0)
                 {
                     // The cooldown is set inside Attack, so no new wind-up starts until it runs
                     // out.
@@ -161,14 +161,14 @@ public class GaneshController : MonoBehaviour
         GameObject attack = (GameObject)Resources.Load("Prefabs/P_MonsterAttack", typeof(GameObject));
         Vector3 spawnPos = gameObject.transform.position;
 
-        float disancePos = 1.5f;
+        float attackDistance = 1.5f;
 
         switch (orientation)
         {
-            case 0: spawnPos.y -= disancePos; break;
-            case 1: spawnPos.x += disancePos; break;
-            case 2: spawnPos.y += disancePos; break;
-            case 3: spawnPos.x -= disancePos; break;
+            case 0: spawnPos.y -= attackDistance; break;
+            case 1: spawnPos.x += attackDistance; break;
+            case 2: spawnPos.y += attackDistance; break;
+            case 3: spawnPos.x -= attackDistance; break;
         }
 
         GameObject spawnedAttack = Instantiate(attack, spawnPos, gameObject.transform.rotation);
