@@ -33,10 +33,10 @@ public class PlayerController : MonoBehaviour
     /// <summary>
     /// Duplicates the monster table: level -4 gives 240 ticks and level 4 gives 60.
     /// </summary>
-    public int GetCooldownValue(int attackSpeed)
+    public int GetCooldownValue(int attacksLevel)
     {
         int bonus = 0;
-        switch (attackSpeed)
+        switch (attacksLevel)
         {
             case -4: bonus = 120; break;
             case -3: bonus = 90; break;
@@ -120,7 +120,7 @@ public class PlayerController : MonoBehaviour
         {
             orientation = movement.x > 0 ? 1 : 3;
             // Flip is only updated on horizontal moves; moving vertically keeps the last facing.
-            GetComponent<SpriteRenderer>().flipX = movement.x < 0 ? true : false;
+            GetComponent<SpriteRenderer>().flipX = movement.x < 0;
         }
         else
         {
