@@ -68,7 +68,9 @@ namespace UnityEngine
     {
         public static float Abs(float f) => Math.Abs(f);
 
-        public static int Clamp(int value, int min, int max) => Math.Clamp(value, min, max);
+        // The upper bound first, then the lower, as the scripts clamp their own levels; no throw when
+        // the bounds cross.
+        public static int Clamp(int value, int min, int max) => Math.Max(min, Math.Min(value, max));
     }
 
     public static class Debug
